@@ -1,0 +1,62 @@
+using System.Text;
+using System.IO;
+using System.Windows;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Controls;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization.Json;
+namespace ZENROLOR.Updater
+{
+    public sealed class VisibilityToggle : ValuePair<System.Windows.Visibility>
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VisibilityToggle() : base(System.Windows.Visibility.Visible, System.Windows.Visibility.Collapsed)
+        {
+        }
+    }
+
+    public sealed class BooleanToggle : ValuePair<bool>
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BooleanToggle() : base(false, true)
+        {
+        }
+    }
+
+    public static class JsonHelper
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string SerializeObject<Tsource>(Tsource source)
+        {
+            using (MemoryStream memoryStream = new MemoryStream())
+            {
+                DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(Tsource));
+                dataContractJsonSerializer.WriteObject(memoryStream, source);
+                // Bytes are decoded as UTF-8, the encoding WriteObject uses by default.
+                string @string = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
+                return @string;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static object DeserializeObject<Tobject>(string JsonString, DataContractJsonSerializerSettings settings = null)
+        {
+            using (MemoryStream memoryStream = new MemoryStream())
+            {
+                DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(Tobject), settings);
+                // StreamWriter writes UTF-8 without a byte order mark, matching the UTF-8 the
+                // serializer reads.
+                StreamWriter streamWriter = new StreamWriter(memoryStream);
+                streamWriter.Write(JsonString);
+                streamWriter.Flush();
+                // Rewinds to the start so ReadObject sees the text just written; without it the
+                // stream sits at its end and reading fails.
+                memoryStream.Position = 0L;
+                object result = dataContractJsonSerializer.ReadObject(memoryStream);
+                return result;
+            }
+        }
+    }
+}
