@@ -119,6 +119,21 @@ namespace Welnofen.Wpf.Base
                 MessageBox.Show(this, e.ToString(), "WelnofenError.ViewDetailsCommand_Reply");
             }
         }
+        private void SendErrorCommand_Reply(object obj)
+        {
+            try
+            {
+                string mail = string.Format("mailto:?subject={0}&body={1}",
+                    Uri.EscapeDataString($"Error {ErrorCode}"),
+                    Uri.EscapeDataString($"Source : {Source}\r\nMessage : {Message}\r\n\r\nDetails : {Exception}\r\n"));
+                System.Diagnostics.Process.Start(mail);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(this, e.ToString(), "WelnofenError.SendErrorCommand_Reply");
+            }
+        }
+
         private void CancelCommand_Reply(object obj)
         {
             try
