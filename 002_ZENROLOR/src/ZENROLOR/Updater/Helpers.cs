@@ -7,8 +7,34 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Json;
+using System.Windows.Data;
 namespace ZENROLOR.Updater
 {
+    /// <summary>
+    /// Binding converter that maps true and false to a pair of values, and back.
+    /// </summary>
+    public abstract class ValuePair<T> : IValueConverter
+    {
+        readonly T _trueValue;
+        readonly T _falseValue;
+
+        protected ValuePair(T trueValue, T falseValue)
+        {
+            _trueValue = trueValue;
+            _falseValue = falseValue;
+        }
+
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value is bool && (bool)value ? _trueValue : _falseValue;
+        }
+
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value is T && System.Collections.Generic.EqualityComparer<T>.Default.Equals((T)value, _trueValue);
+        }
+    }
+
     public sealed class VisibilityToggle : ValuePair<System.Windows.Visibility>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -41,7 +67,7 @@ namespace ZENROLOR.Updater
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static object DeserializeObject<Tobject>(string JsonString, DataContractJsonSerializerSettings settings = null)
+        public static object DeserializeObject<Tobject>(this string JsonString, DataContractJsonSerializerSettings settings = null)
         {
             using (MemoryStream memoryStream = new MemoryStream())
             {

@@ -1,3 +1,4 @@
+using Welnofen.Wpf.Base;
 using ZENROLOR.Updater.Models;
 using Ionic.Zip;
 using System;
@@ -102,9 +103,9 @@ namespace ZENROLOR.Updater.ViewModels
 
             };
 
-            CheckCommand = new ReplayCommand(CheckCommand_Reply, item => true);
-            UpdateCommand = new ReplayCommand(UpdateCommand_Reply, item => true);
-            CancelCommand = new ReplayCommand(CancelCommand_Reply, item => true);
+            CheckCommand = new ReplyCommand(CheckCommand_Reply, item => true);
+            UpdateCommand = new ReplyCommand(UpdateCommand_Reply, item => true);
+            CancelCommand = new ReplyCommand(CancelCommand_Reply, item => true);
         }
 
         #endregion
