@@ -38,9 +38,27 @@ namespace Welnofen.Wpf.Base
             set { _message = value; OnPropertyChanged(nameof(Message)); }
         }
 
-        public ICommand ViewDetailsCommand { get; set; }
-        public ICommand SendErrorCommand { get; set; }
-        public ICommand CancelCommand { get; set; }
+        private ICommand _viewDetailsCommand;
+        private ICommand _sendErrorCommand;
+        private ICommand _cancelCommand;
+
+        public ICommand ViewDetailsCommand
+        {
+            get => _viewDetailsCommand;
+            set { _viewDetailsCommand = value; OnPropertyChanged(nameof(ViewDetailsCommand)); }
+        }
+
+        public ICommand SendErrorCommand
+        {
+            get => _sendErrorCommand;
+            set { _sendErrorCommand = value; OnPropertyChanged(nameof(SendErrorCommand)); }
+        }
+
+        public ICommand CancelCommand
+        {
+            get => _cancelCommand;
+            set { _cancelCommand = value; OnPropertyChanged(nameof(CancelCommand)); }
+        }
 
         /// <summary>
         /// Any failure here, such as a null source or exception, is caught and shown in a message

@@ -41,7 +41,7 @@ namespace ZENROLOR.Updater.ViewModels
         public int ProcessId
         {
             get { return _processId; }
-            set { _processId = value; OnPropertyChanged("Handle"); }
+            set { _processId = value; OnPropertyChanged("ProcessId"); }
         }
 
         bool _isLoading;
@@ -191,9 +191,8 @@ namespace ZENROLOR.Updater.ViewModels
                         Directory.CreateDirectory(folderName);
 
                         var stream = new MemoryStream(response);
-                        ZipFile zip = ZipFile.Read(stream);
-
-                        zip.ExtractAll(folderName);
+                        using (ZipFile zip = ZipFile.Read(stream))
+                            zip.ExtractAll(folderName);
 
                         var files = Directory.GetFiles(folderName, "*.*", SearchOption.AllDirectories);
                         var objProcess = Process.GetProcessById(ProcessId);
