@@ -1,11 +1,5 @@
-using System.Text;
 using System.IO;
 using System.Windows;
-using System.Linq;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
-using System.Windows.Controls;
-using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Json;
 using System.Windows.Data;
 namespace ZENROLOR.Updater
@@ -35,17 +29,15 @@ namespace ZENROLOR.Updater
         }
     }
 
-    public sealed class VisibilityToggle : ValuePair<System.Windows.Visibility>
+    public sealed class VisibilityToggle : ValuePair<Visibility>
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public VisibilityToggle() : base(System.Windows.Visibility.Visible, System.Windows.Visibility.Collapsed)
+        public VisibilityToggle() : base(Visibility.Visible, Visibility.Collapsed)
         {
         }
     }
 
     public sealed class BooleanToggle : ValuePair<bool>
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public BooleanToggle() : base(false, true)
         {
         }
@@ -53,7 +45,6 @@ namespace ZENROLOR.Updater
 
     public static class JsonHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string SerializeObject<Tsource>(Tsource source)
         {
             using (MemoryStream memoryStream = new MemoryStream())
@@ -61,12 +52,10 @@ namespace ZENROLOR.Updater
                 DataContractJsonSerializer dataContractJsonSerializer = new DataContractJsonSerializer(typeof(Tsource));
                 dataContractJsonSerializer.WriteObject(memoryStream, source);
                 // Bytes are decoded as UTF-8, the encoding WriteObject uses by default.
-                string @string = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
-                return @string;
+                return System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static object DeserializeObject<Tobject>(this string JsonString, DataContractJsonSerializerSettings settings = null)
         {
             using (MemoryStream memoryStream = new MemoryStream())
@@ -80,8 +69,7 @@ namespace ZENROLOR.Updater
                 // Rewinds to the start so ReadObject sees the text just written; without it the
                 // stream sits at its end and reading fails.
                 memoryStream.Position = 0L;
-                object result = dataContractJsonSerializer.ReadObject(memoryStream);
-                return result;
+                return dataContractJsonSerializer.ReadObject(memoryStream);
             }
         }
     }

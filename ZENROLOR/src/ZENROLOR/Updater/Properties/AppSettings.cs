@@ -1,5 +1,4 @@
 using System.CodeDom.Compiler;
-using System.Runtime.CompilerServices;
 
 namespace ZENROLOR.Updater.Properties
 {
@@ -8,14 +7,12 @@ namespace ZENROLOR.Updater.Properties
     {
         public static AppSettings Default
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return defaultInstance;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public AppSettings()
         {
         }
