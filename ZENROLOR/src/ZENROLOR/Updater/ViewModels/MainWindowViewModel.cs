@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 using System.Windows.Input;
 
@@ -243,21 +242,21 @@ namespace ZENROLOR.Updater.ViewModels
         {
             if (Directory.Exists(folderPath))
             {
-                foreach (string subfolder in Directory.GetFiles(folderPath, "*.*", SearchOption.AllDirectories))
-                    File.SetAttributes(subfolder, File.GetAttributes(subfolder) & ~FileAttributes.ReadOnly);
+                foreach (string file in Directory.GetFiles(folderPath, "*.*", SearchOption.AllDirectories))
+                    File.SetAttributes(file, File.GetAttributes(file) & ~FileAttributes.ReadOnly);
 
                 Directory.Delete(folderPath, true);
             }
         }
 
-        void CopyFile(string sourceFileName, string destFileName, bool ovewrite)
+        void CopyFile(string sourceFileName, string destFileName, bool overwrite)
         {
             try
             {
                 if (!File.Exists(sourceFileName))
                     return;
 
-                if (!ovewrite && File.Exists(destFileName))
+                if (!overwrite && File.Exists(destFileName))
                     return;
 
                 if (!Directory.Exists(Path.GetDirectoryName(destFileName)))
