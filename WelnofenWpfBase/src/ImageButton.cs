@@ -54,8 +54,7 @@ namespace Welnofen.Wpf.Base
 
         protected void OnPropertyChanged(string name)
         {
-            var handler = PropertyChanged;
-            handler?.Invoke(this, new PropertyChangedEventArgs(name));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
     }
 }

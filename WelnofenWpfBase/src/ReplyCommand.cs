@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using System.Windows;
 using System.Windows.Input;
 
 namespace Welnofen.Wpf.Base

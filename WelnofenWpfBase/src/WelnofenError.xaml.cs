@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
     
 namespace Welnofen.Wpf.Base
@@ -80,8 +75,7 @@ namespace Welnofen.Wpf.Base
                 Source = source;
                 // The code is the source string's hash in hex, and negative hashes print as two's
                 // complement: -1 gives "FFFFFFFF", 255 gives "FF".
-                var hashCode = Source.GetHashCode();
-                ErrorCode = hashCode.ToString("X");
+                ErrorCode = Source.GetHashCode().ToString("X");
                 ErrorType = exception.GetType().FullName;
                 Message = exception.Message;
 
